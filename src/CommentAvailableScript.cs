@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class CommentAvailableScript : MonoBehaviour {
+
+    public bool commentAvailable;
+
+    public Transform questionMark;
+
+    public int chance;
+
+    Transform temp;
+
+	// Use this for initialization
+	void Start () {
+
+        commentAvailable = false;
+
+        if(Random.Range(0, 100) < chance)
+        {
+            commentAvailable = true;
+            temp = (Transform)Instantiate(questionMark, transform.position, transform.rotation);
+            temp.parent = transform;
+        }     
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
