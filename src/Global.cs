@@ -97,8 +97,8 @@ public class Global : MonoBehaviour {
         if(heightCounter > localHighscore)
         {
             PlayerPrefs.SetInt("Highscore", heightCounter);
-            PlayerPrefs.SetInt("BestCombo", bestCombo);
         }
+        PlayerPrefs.SetInt("BestCombo", bestCombo);
 
         Social.ReportScore(heightCounter, "LEADERBOARD_ID_HIGHEST_STACK", success => { });
         Social.ReportScore(bestCombo, "LEADERBOARD_ID_BEST_COMBO", success => { });

@@ -177,6 +177,15 @@ public class GameTests
         DropAt(6);
         Assert.Contains("ScoreText: \"Cubes: 1\\nHighest Stack: 2\\nLongest Perfect Chain: 1\"", output.ToString());
         Assert.Equal(2, PlayerPrefs.GetInt("Highscore"));
+
+        // A longer perfect chain is kept though the stack is no higher.
+        Play(Reset, "wait 3", Start);
+        DropAt(4); DropAt(5); DropAt(6); DropAt(4);
+        Play(Reset, "wait 3", Start);
+        DropAt(4); DropAt(4); DropAt(4); DropAt(6);
+        Play(Reset, "wait 3");
+        Assert.Equal(3, PlayerPrefs.GetInt("Highscore"));
+        Assert.Equal(2, Global.bestCombo);
     }
 
     [Fact]
