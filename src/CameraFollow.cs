@@ -50,7 +50,7 @@ public class CameraFollow : MonoBehaviour {
 
     void SetNewBGColour()
     {
-        camera.backgroundColor = (Color)(originalColour + (targetColour - originalColour)*(transform.position.y/maxHeight));
+        camera.backgroundColor = originalColour + (targetColour - originalColour)*(transform.position.y/maxHeight);
     }
 
     void FollowTarget()

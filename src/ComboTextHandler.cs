@@ -18,7 +18,7 @@ public class ComboTextHandler : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        newColor = (Vector4)new Color(0, 0, 0, 0);
+        newColor = new Color(0, 0, 0, 0);
         childColor = newColor;
 	}
 	
@@ -36,8 +36,8 @@ public class ComboTextHandler : MonoBehaviour {
             newColor.w -= Time.deltaTime * fadeSpeed;
             childColor.w -= Time.deltaTime * fadeSpeed;
 
-            GetComponent<GUIText>().color = (Color)newColor;
-            child.GetComponent<GUIText>().color = (Color)childColor;
+            GetComponent<GUIText>().color = newColor;
+            child.GetComponent<GUIText>().color = childColor;
         }
 
         if (GUITextSize > smallFontSize)
@@ -72,7 +72,7 @@ public class ComboTextHandler : MonoBehaviour {
         newColor.w = 1f;
         childColor.w = 1;
 
-        GetComponent<GUIText>().color = (Color)newColor;
+        GetComponent<GUIText>().color = newColor;
     }
 
     void setSize()
