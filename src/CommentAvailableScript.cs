@@ -8,7 +8,7 @@ public class CommentAvailableScript : MonoBehaviour {
 
     public int chance;
 
-    Transform temp;
+    Transform questionMarkInstance;
 
 	// Use this for initialization
 	void Start () {
@@ -18,8 +18,8 @@ public class CommentAvailableScript : MonoBehaviour {
         if(Random.Range(0, 100) < chance)
         {
             commentAvailable = true;
-            temp = (Transform)Instantiate(questionMark, transform.position, transform.rotation);
-            temp.parent = transform;
+            questionMarkInstance = (Transform)Instantiate(questionMark, transform.position, transform.rotation);
+            questionMarkInstance.parent = transform;
         }     
 	}
 	

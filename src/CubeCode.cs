@@ -13,7 +13,7 @@ public class CubeCode : MonoBehaviour
     public AudioClip hit;
     public AudioClip lose;
 
-    string temp;
+    string scoreText;
     void Start()
     {
         used = false;
@@ -104,15 +104,15 @@ public class CubeCode : MonoBehaviour
     {
         if (Global.phase == 3)
         {
-            temp = "Cubes: " + Global.heightCounter + "\nHighest Stack: " + Global.localHighscore + "\nLongest Perfect Chain: " + Global.bestCombo;
+            scoreText = "Cubes: " + Global.heightCounter + "\nHighest Stack: " + Global.localHighscore + "\nLongest Perfect Chain: " + Global.bestCombo;
         }
         else
         {
-            temp = "Cubes: " + Global.heightCounter;
+            scoreText = "Cubes: " + Global.heightCounter;
         }
 
-        GameObject.Find("ScoreText").GetComponent<GUIText>().text = temp;
-        GameObject.Find("ScoreTextShadow").GetComponent<GUIText>().text = temp;
+        GameObject.Find("ScoreText").GetComponent<GUIText>().text = scoreText;
+        GameObject.Find("ScoreTextShadow").GetComponent<GUIText>().text = scoreText;
     }
 
     void Lose()

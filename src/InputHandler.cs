@@ -38,7 +38,7 @@ public class InputHandler : MonoBehaviour {
 
 	public Transform commentText;
 
-	private Vector4 colorInvis;
+	private Vector4 scoreColor;
 
 	private Vector4 childColor; 
 	
@@ -50,7 +50,7 @@ public class InputHandler : MonoBehaviour {
 
 		newDropPos = new Vector3 (0f, 0.9f, 0f); 	
 
-		colorInvis = currentScore.GetComponent<GUIText> ().color;
+		scoreColor = currentScore.GetComponent<GUIText> ().color;
 
 		childColor = new Vector4 (0f, 0f, 0f, 0f);
 
@@ -81,11 +81,11 @@ public class InputHandler : MonoBehaviour {
 
 				// Alpha 0 hides the score and its shadow child on the title screen; colour
 				// otherwise keeps what the score text had in the scene.
-				colorInvis.w = 0f; 
+				scoreColor.w = 0f; 
 
 				childColor.w = 0f;
 
-				currentScore.GetComponent<GUIText>().color = colorInvis; 
+				currentScore.GetComponent<GUIText>().color = scoreColor; 
 
 				currentScore.GetChild (0).GetComponent<GUIText>().color = childColor; 
 
@@ -103,11 +103,11 @@ public class InputHandler : MonoBehaviour {
 
 				} 
 
-				colorInvis.w = 1f; 
+				scoreColor.w = 1f; 
 				
 				childColor.w = 1f;
 
-				currentScore.GetComponent<GUIText>().color = colorInvis;
+				currentScore.GetComponent<GUIText>().color = scoreColor;
 
 				currentScore.GetChild (0).GetComponent<GUIText>().color = childColor;
 
